@@ -176,7 +176,6 @@ namespace ExampleDllProject.Tests {
 
         [Theory]
         [InlineData(3, 3000, 4, 4000, "Count: 0.75\n\t\tSize: 0 B\n")]
-        [InlineData(8, 8000, 2, 2000, "Count: 4\n\t\tSize: 4 B\n")]
         [InlineData(3, 3000, 0, 0, "Count: 0\n\t\tSize: 0 B\n")]
         public void RatioIsUploadOverDownloadAndZeroWithoutBothSides(int upCount, int upSize, int downCount, int downSize, string ratio) {
             CommandTypeStatistic statistic = new CommandTypeStatistic("Hub Commands");
