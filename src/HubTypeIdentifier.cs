@@ -202,6 +202,10 @@ namespace ExampleDllProject
                 {
                     HubType = "GSDCHub";
                 }
+                else if (Regex.IsMatch(command, "^\\$Lock [0-9A-Za-z\\*&lt;&gt;%-&apos;:;\\(\\)\\+]{54} Pk=[0-9A-Za-z\\*&lt;&gt;%-&apos;:;\\(\\)\\+]{16}$"))
+                {
+                    HubType = "Shasta";
+                }
                 else if (Regex.IsMatch(command, "^\\$Lock [0-9A-Za-z%&&apos;\\(\\)\\*\\+,-\\.,:;&lt;=&gt;\\?@\\[\\]\\^_`]{40,120} Pk=[0-9A-Za-z%&&apos;\\(\\)\\*\\+,-\\.,:;&lt;=&gt;\\?@\\[\\]\\^_`]{16}$"))
                 {
                     HubType = "NMDCHub";
@@ -233,10 +237,6 @@ namespace ExampleDllProject
                 else if (Regex.IsMatch(command, "^\\$Lock EXTENDEDPROTOCOL::LatHack_DC_Hub Pk=LatHack_DC_Hub$"))
                 {
                     HubType = "LatHack";
-                }
-                else if (Regex.IsMatch(command, "^\\$Lock [0-9A-Za-z\\*&lt;&gt;%-&apos;:;\\(\\)\\+]{54} Pk=[0-9A-Za-z\\*&lt;&gt;%-&apos;:;\\(\\)\\+]{16}$"))
-                {
-                    HubType = "Shasta";
                 }
                 else if (Regex.IsMatch(command, "^\\$Lock X\\(f355e24-3Q6hgfsBd3#3rd2 Pk=PTOKAX%3FTc,"))
                 {

@@ -77,6 +77,8 @@ namespace ExampleDllProject.Tests {
         [InlineData("$Lock EXTENDEDPROTOCOL_verlihub Pk=version0.9.8e", "VerliHub")]
         [InlineData("$Lock abcdef Pk=ghijkl", "NMDCHub2")]
         [InlineData("$Lock EXTENDEDPROTOCOLABCABC Pk=DCHUBPLUSPLUS0.4ABCABC", "DCHpp")]
+        [InlineData("$Lock ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz01 Pk=0123456789ABCDEF", "Shasta")]
+        [InlineData("$Lock ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmn Pk=0123456789ABCDEF", "NMDCHub")]
         [InlineData("$Lock Hello Pk=World1", "Unknown")]
         public void NamesTheHubFromItsLock(string lockLine, string hubType) {
             Host host = new Host(false);
