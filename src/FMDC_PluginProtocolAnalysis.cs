@@ -217,11 +217,10 @@ namespace ExampleDllProject {
         public override bool OutgoingProtocol_Hub(String command, Connection con) {
             if (con.ADC) {
                 // An outgoing string may batch several commands; the count is the pieces after
-                // splitting on the protocol separator, so "A\nB\n" gives 3, counting a trailing
-                // empty piece.
-                this.commands_adc[(int)CommandTypes.HubCommands].addUpload(command.Split('\n').Length, command.Length);
+                // splitting on the protocol separator that ends each, so "A\nB\n" gives 2.
+                this.commands_adc[(int)CommandTypes.HubCommands].addUpload(command.TrimEnd('\n').Split('\n').Length, command.Length);
             } else {
-                this.commands_nmdc[(int)CommandTypes.HubCommands].addUpload(command.Split('|').Length, command.Length);
+                this.commands_nmdc[(int)CommandTypes.HubCommands].addUpload(command.TrimEnd('|').Split('|').Length, command.Length);
             }
             return false;
         }
@@ -237,9 +236,9 @@ namespace ExampleDllProject {
 
         public override bool OutgoingProtocol_User(String command, Transfer con) {
             if (con.ADC) {
-                this.commands_adc[(int)CommandTypes.UserCommans].addUpload(command.Split('\n').Length, command.Length);
+                this.commands_adc[(int)CommandTypes.UserCommans].addUpload(command.TrimEnd('\n').Split('\n').Length, command.Length);
             } else {
-                this.commands_nmdc[(int)CommandTypes.UserCommans].addUpload(command.Split('|').Length, command.Length);
+                this.commands_nmdc[(int)CommandTypes.UserCommans].addUpload(command.TrimEnd('|').Split('|').Length, command.Length);
             }
             return false;
         }
@@ -341,13 +340,12 @@ namespace ExampleDllProject {
             sb.AppendLine("\t\tCount: " + ratio.ToString());
             ratio = 0.0;
             if (this.upload.Size > 0 && this.download.Size > 0) {
-                // Dividing long by long truncates, so 3000/4000 gives 0 before any rounding.
-                ratio = this.upload.Size / this.download.Size;
+                // Example: 3000 bytes up and 4000 bytes down give 0.75.
+                ratio = (double)this.upload.Size / this.download.Size;
             }
             dec = new decimal(ratio);
             ratio = decimal.ToDouble(decimal.Round(dec, 2));
-            // The size ratio is formatted as a byte amount after being cast to long.
-            sb.AppendLine("\t\tSize: " + WindowsApplication1.Util.Convert.formatBytes((long)ratio, 2));
+            sb.AppendLine("\t\tSize: " + ratio.ToString());
 
             return sb.ToString();
         }

@@ -112,17 +112,18 @@ namespace ExampleDllProject.Tests {
             plugin.IngoingProtocol_Hub("ABCD", host.Hub);
             plugin.IngoingProtocol_Hub("EF", host.Hub);
             plugin.IngoingProtocol_User("ABCDEFGH", host.Peer);
+            plugin.OutgoingProtocol_User("GH" + separator, host.Peer);
             host.Type(plugin, "postanalysis", "");
 
             Assert.Equal("<" + Environment.UserName + "> \r\n" + protocol + " Protocol Analysis\n"
                 + "Hub Commands\n"
-                + "\tUpload\n\t\tCount: 3\n\t\tSize: 6 B\n"
+                + "\tUpload\n\t\tCount: 2\n\t\tSize: 6 B\n"
                 + "\tDownload\n\t\tCount: 2\n\t\tSize: 6 B\n"
-                + "\tRatio (Upload/Download)\n\t\tCount: 1.5\n\t\tSize: 1 B\n\n"
+                + "\tRatio (Upload/Download)\n\t\tCount: 1\n\t\tSize: 1\n\n"
                 + "User Commands\n"
-                + "\tUpload\n\t\tCount: 0\n\t\tSize: 0 B\n"
+                + "\tUpload\n\t\tCount: 1\n\t\tSize: 3 B\n"
                 + "\tDownload\n\t\tCount: 1\n\t\tSize: 8 B\n"
-                + "\tRatio (Upload/Download)\n\t\tCount: 0\n\t\tSize: 0 B\n\n\n", host.MainChat);
+                + "\tRatio (Upload/Download)\n\t\tCount: 1\n\t\tSize: 0.38\n\n\n", host.MainChat);
             Assert.Contains("Upload\n\t\tCount: 0\n\t\tSize: 0 B\n\tDownload\n\t\tCount: 0\n",
                 (adc ? plugin.CommandsNMDC : plugin.CommandsADC)[0].ToString());
         }
@@ -177,8 +178,8 @@ namespace ExampleDllProject.Tests {
         }
 
         [Theory]
-        [InlineData(3, 3000, 4, 4000, "Count: 0.75\n\t\tSize: 0 B\n")]
-        [InlineData(3, 3000, 0, 0, "Count: 0\n\t\tSize: 0 B\n")]
+        [InlineData(3, 3000, 4, 4000, "Count: 0.75\n\t\tSize: 0.75\n")]
+        [InlineData(3, 3000, 0, 0, "Count: 0\n\t\tSize: 0\n")]
         public void RatioIsUploadOverDownloadAndZeroWithoutBothSides(int upCount, int upSize, int downCount, int downSize, string ratio) {
             CommandTypeStatistic statistic = new CommandTypeStatistic("Hub Commands");
             statistic.addUpload(upCount, upSize);
