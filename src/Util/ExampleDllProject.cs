@@ -14,7 +14,7 @@ namespace ExampleDllProject.Util {
     /// joining the given fragments with SQL keywords; nothing is escaped, so callers must pass
     /// ready-made SQL text.
     /// </summary>
-    internal class MySQL {
+    internal class MySQL : IDisposable {
 
         /** MySQL Connection variable */
         private MySQLConnection con=null;
@@ -34,24 +34,21 @@ namespace ExampleDllProject.Util {
 
         /** Performs a MySQL query */
         public System.Collections.ArrayList Query(String query) {
-            // The list is created before the try so that both the success and failure paths return
-            // the same, possibly empty, list.
+            // Any failure, whether bad SQL or a lost connection, goes on to the caller; the reader
+            // is closed either way, so the connection is free for the next statement.
             System.Collections.ArrayList ar = new System.Collections.ArrayList();
+            MySQLCommand command = new MySQLCommand(query, this.con);
+            MySQLDataReader reader = command.ExecuteReaderEx();
             try {
-                MySQLCommand command = new MySQLCommand(query, this.con);
-                MySQLDataReader reader = command.ExecuteReaderEx();
                 while (reader.Read()) {
-                    // Every row adds the same reader object, so the list holds N references to one
-                    // reader; after Close the entries no longer give row data, and its length is
-                    // the row count.
-                    ar.Add(reader);
+                    // Each row adds its own array of column values, in the order of the columns.
+                    object[] row = new object[reader.FieldCount];
+                    reader.GetValues(row);
+                    ar.Add(row);
                 }
+                return ar;
+            } finally {
                 reader.Close();
-                return ar;
-            } catch {
-                // Any failure, whether bad SQL or a lost connection, is swallowed and returns the
-                // rows gathered so far, often none.
-                return ar;
             }
         }
 
@@ -104,10 +101,16 @@ namespace ExampleDllProject.Util {
             return Query("INSERT INTO " + into + " (" + columns + ") VALUES" + values);
         }
 
+        /** Closes the connection */
+        public void Dispose() {
+            this.con.Close();
+            GC.SuppressFinalize(this);
+        }
+
         /** Destructor */
         ~MySQL() {
-            // Runs on the finalizer thread at an unpredictable time; the connection stays open
-            // until then.
+            // Runs on the finalizer thread at an unpredictable time, for an object that was not
+            // disposed; the connection stays open until then.
             this.con.Close();
         }
     }

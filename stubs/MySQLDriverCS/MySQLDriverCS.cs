@@ -60,6 +60,14 @@ namespace MySQLDriverCS {
             return this.reader.Read();
         }
 
+        public int FieldCount {
+            get { return this.reader.FieldCount; }
+        }
+
+        public int GetValues(object[] values) {
+            return this.reader.GetValues(values);
+        }
+
         public void Close() {
             this.reader.Close();
         }
