@@ -17,10 +17,10 @@ namespace ExampleDllProject {
 
         #region VARIABLES
         /// <summary>
-        /// The values index the statistic arrays; only HubCommands and UserCommans get objects, so
+        /// The values index the statistic arrays; only HubCommands and UserCommands get objects, so
         /// the other slots stay null.
         /// </summary>
-        private enum CommandTypes { HubCommands, UserCommans, KnownCommands, UnknownCommands, Last};
+        private enum CommandTypes { HubCommands, UserCommands, KnownCommands, UnknownCommands, Last};
 
         /// <summary>
         /// The int counters below are never written in this class, so their properties always
@@ -116,8 +116,8 @@ namespace ExampleDllProject {
 
             this.commands_adc[(int)CommandTypes.HubCommands] = new CommandTypeStatistic("Hub Commands");
             this.commands_nmdc[(int)CommandTypes.HubCommands] = new CommandTypeStatistic("Hub Commands");
-            this.commands_adc[(int)CommandTypes.UserCommans] = new CommandTypeStatistic("User Commands");
-            this.commands_nmdc[(int)CommandTypes.UserCommans] = new CommandTypeStatistic("User Commands");
+            this.commands_adc[(int)CommandTypes.UserCommands] = new CommandTypeStatistic("User Commands");
+            this.commands_nmdc[(int)CommandTypes.UserCommands] = new CommandTypeStatistic("User Commands");
 
         }
 
@@ -227,18 +227,18 @@ namespace ExampleDllProject {
 
         public override bool IngoingProtocol_User(String command, Transfer con) {
             if (con.ADC) {
-                this.commands_adc[(int)CommandTypes.UserCommans].addDownload(1, command.Length);
+                this.commands_adc[(int)CommandTypes.UserCommands].addDownload(1, command.Length);
             } else {
-                this.commands_nmdc[(int)CommandTypes.UserCommans].addDownload(1, command.Length);
+                this.commands_nmdc[(int)CommandTypes.UserCommands].addDownload(1, command.Length);
             }
             return false;
         }
 
         public override bool OutgoingProtocol_User(String command, Transfer con) {
             if (con.ADC) {
-                this.commands_adc[(int)CommandTypes.UserCommans].addUpload(command.TrimEnd('\n').Split('\n').Length, command.Length);
+                this.commands_adc[(int)CommandTypes.UserCommands].addUpload(command.TrimEnd('\n').Split('\n').Length, command.Length);
             } else {
-                this.commands_nmdc[(int)CommandTypes.UserCommans].addUpload(command.TrimEnd('|').Split('|').Length, command.Length);
+                this.commands_nmdc[(int)CommandTypes.UserCommands].addUpload(command.TrimEnd('|').Split('|').Length, command.Length);
             }
             return false;
         }
@@ -315,7 +315,7 @@ namespace ExampleDllProject {
             sb.AppendLine(this.name);
             sb.Append(this.upload);
             sb.Append(this.download);
-            sb.AppendLine(this.Ration());
+            sb.AppendLine(this.Ratio());
             return sb.ToString();
         }
 
@@ -327,7 +327,7 @@ namespace ExampleDllProject {
         /// <summary>
         /// Each ratio is 0 when either side is zero, which avoids division by zero.
         /// </summary>
-        private String Ration() {
+        private String Ratio() {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("\tRatio (Upload/Download)");
             double ratio = 0.0;
