@@ -104,11 +104,11 @@ namespace ExampleDllProject {
         #endregion
 
         /// <summary>
-        /// Length 4 covers the enum up to Last, but only the first two slots are filled, so readers
-        /// must skip null entries.
+        /// One slot for each command type up to Last, but only the first two slots are filled, so
+        /// readers must skip null entries.
         /// </summary>
-        private CommandTypeStatistic[] commands_nmdc = new CommandTypeStatistic[4];
-        private CommandTypeStatistic[] commands_adc = new CommandTypeStatistic[4];
+        private CommandTypeStatistic[] commands_nmdc = new CommandTypeStatistic[(int)CommandTypes.Last];
+        private CommandTypeStatistic[] commands_adc = new CommandTypeStatistic[(int)CommandTypes.Last];
 
         public ProtocolAnalysis() {
             this.name = "Protocol Analysis";
@@ -335,16 +335,14 @@ namespace ExampleDllProject {
                 // Example: 3 uploads and 4 downloads give 0.75.
                 ratio = (double)this.upload.Count / this.download.Count;
             }
-            decimal dec = new decimal(ratio);
-            ratio = decimal.ToDouble(decimal.Round(dec, 2));
+            ratio = decimal.ToDouble(decimal.Round(new decimal(ratio), 2));
             sb.AppendLine("\t\tCount: " + ratio.ToString());
             ratio = 0.0;
             if (this.upload.Size > 0 && this.download.Size > 0) {
                 // Example: 3000 bytes up and 4000 bytes down give 0.75.
                 ratio = (double)this.upload.Size / this.download.Size;
             }
-            dec = new decimal(ratio);
-            ratio = decimal.ToDouble(decimal.Round(dec, 2));
+            ratio = decimal.ToDouble(decimal.Round(new decimal(ratio), 2));
             sb.AppendLine("\t\tSize: " + ratio.ToString());
 
             return sb.ToString();
