@@ -41,14 +41,14 @@ namespace ExampleDllProject
         public override void ProcessMessageCommand(bool isMainChat, string command, string param, WindowsApplication1.Message message)
         {
             // All replies to these commands go to the window the command was typed in.
-            WindowsApplication1.GUI.GUI_HubMessageWindow display = message.MessageWindow;
+            GUI_HubMessageWindow display = message.MessageWindow;
             // Commands other than the three below are ignored silently.
             switch (command)
             {
                 case "help":
                     display.displayText("*** " + Name + " " + PluginVersion);
-                    display.displayText("\t" + "/changenamehub" + "\t- Change Plugin Window Name for Hub");
-                    display.displayText("\t" + "/changenameuser" + "\t- Change Plugin Window Name for User(s)");
+                    display.displayText("\t/changenamehub\t- Change Plugin Window Name for Hub");
+                    display.displayText("\t/changenameuser\t- Change Plugin Window Name for User(s)");
                     break;
                 case "changenamehub":
                     // An empty parameter is rejected, so a window name is never blank. Any
